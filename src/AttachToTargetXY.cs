@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class AttachToTargetXY : MonoBehaviour
+{
+    //InvokeGameObject in Inspector
+    public Transform target;
+
+    //Sets and Show Relative Distance on Inspector
+    public float posX;
+    /// <summary>
+    /// Offsets are subtracted: posX 2 with the target at x 5 places this object at x 3.
+    /// </summary>
+    public float posY;
+
+    // Update is called once per frame
+    void Update()
+    {
+        //GET AND SET NEW POSITION(Y)
+        var tmpY = target.position.y - posY;
+        // Y is written before X, each read back from transform.position; Z is never changed.
+        var UpdatedY = transform.position;
+        UpdatedY.y = tmpY;
+        transform.position = UpdatedY;
+        //GET AND SET NEW POSITION(X)
+        var tmpX = target.position.x - posX;
+        var UpdatedX = transform.position;
+        UpdatedX.x = tmpX;
+        transform.position = UpdatedX;
+    }
+}
