@@ -23,7 +23,7 @@ public class PlatformHSlide : MonoBehaviour
 	public void  Update()
 	{
 		// Outside the running state the platform freezes, but the timer keeps firing.
-		if (Simulator.state == Simulator.STATE_GAME_RUNNING)
+		if (Simulator.state == Simulator.STATE_PLAYING)
 		{
 			//Check if the platform go to left
 			if (currentDirection == GameManager.DIRECTION_LEFT)
@@ -41,7 +41,7 @@ public class PlatformHSlide : MonoBehaviour
 	{
 		// Flips are skipped while not running, so a pause can shift the platform's back-and-forth
 		// pattern.
-		if (Simulator.state == Simulator.STATE_GAME_RUNNING)
+		if (Simulator.state == Simulator.STATE_PLAYING)
 		{
 			if (currentDirection == GameManager.DIRECTION_LEFT)
 				currentDirection = GameManager.DIRECTION_RIGHT;

@@ -18,7 +18,7 @@ public class PlatformVSlide : MonoBehaviour
 	
 	public void  Update()
 	{
-		if (Simulator.state == Simulator.STATE_GAME_RUNNING)
+		if (Simulator.state == Simulator.STATE_PLAYING)
 		{
 			//Check the platform go to up
 			if (currentDirection == GameManager.DIRECTION_UP)
@@ -35,7 +35,7 @@ public class PlatformVSlide : MonoBehaviour
 	public void ChangeDirection()
 	{
 		// A timed flip that fires while not running is lost, so the next leg doubles in length.
-		if (Simulator.state == Simulator.STATE_GAME_RUNNING)
+		if (Simulator.state == Simulator.STATE_PLAYING)
 		{
 			if (currentDirection == GameManager.DIRECTION_UP)
 				currentDirection = GameManager.DIRECTION_DOWN;

@@ -1,0 +1,36 @@
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The game keeps its state in statics, so each test starts from a new engine, a new PlayerPrefs
+/// file and managers that have not initialized yet.
+/// </summary>
+public abstract class Fresh
+{
+	protected Fresh()
+	{
+		Host.Reset();
+		Host.output = null;
+		Host.prefsPath = Path.Combine(Path.GetTempPath(), "firefly-test-" + System.Guid.NewGuid().ToString("N") + ".txt");
+		Host.language = SystemLanguage.English;
+		Host.platform = RuntimePlatform.Android;
+		Host.reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Host.screenWidth = 800;
+		Host.screenHeight = 480;
+		Restart();
+		Config.LITE_VERSION = true;
+		OpenFeintController.calls.Clear();
+	}
+
+	/// <summary>As after the program restarts: the managers read PlayerPrefs again on Initialize.</summary>
+	protected static void Restart()
+	{
+		typeof(GameManager).GetField("isInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		TextLibrary.isInitialized = false;
+		WindowManager.isInitialized = false;
+	}
+}
