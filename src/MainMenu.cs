@@ -44,6 +44,17 @@ public class MainMenu : MonoBehaviour
 	
 	public ButtonCustomized fullGameBanner;
 	
+	public void  Start()
+	{
+		// The managers are initialised here before Update and OnGUI read their values.
+		GameManager.Initialize();
+		TextLibrary.Initialize();
+		WindowManager.Initialize();
+		
+		guitxtLogo = (FadeGUIText)guiLogo.transform.GetComponent("FadeGUIText");
+		guitxtLoading = (FadeGUIText)guiLoading.transform.GetComponent("FadeGUIText");
+	}
+
 	public void  EnterBanner()
 	{
 		fullGameBanner.ButtonEnter();

@@ -34,3 +34,20 @@ public abstract class Fresh
 		WindowManager.isInitialized = false;
 	}
 }
+
+/// <summary>Drives the scenes as the example builds them, with the example's own commands.</summary>
+public abstract class Play : Fresh
+{
+	protected Play()
+	{
+		Scenes.Register();
+	}
+
+	protected static void Do(params string[] lines)
+	{
+		foreach (var line in lines) Program.Do(line);
+	}
+
+	protected static string[] Drawn(string kind) =>
+		System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(Host.drawn, d => d.kind == kind), d => d.text));
+}

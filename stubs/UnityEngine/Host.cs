@@ -94,13 +94,10 @@ namespace UnityEngine
 			Time.deltaTime = frameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			foreach (var o in objects.ToList()) if (o.active && !o.destroyed && !o.awoken) WakeObject(o);
+			foreach (var b in Behaviours()) Begin(b);
 			foreach (var b in Behaviours())
 			{
-				if (!b.started)
-				{
-					b.started = true;
-					Call(b, "Start");
-				}
+				Begin(b);
 				if (b.enabled && b.gameObject.active && !b.destroyed) Call(b, "Update");
 			}
 			RunInvokes();
@@ -115,6 +112,14 @@ namespace UnityEngine
 				Remove(d.obj);
 			}
 			if (pendingScene is int n) Load(n);
+		}
+
+		/// <summary>Start, once, before a behaviour's first Update.</summary>
+		static void Begin(MonoBehaviour b)
+		{
+			if (b.started || !b.enabled || !b.gameObject.active || b.destroyed) return;
+			b.started = true;
+			Call(b, "Start");
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours() =>
