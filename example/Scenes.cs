@@ -172,7 +172,7 @@ public static class Scenes
 
 		var padGroup = Make("GuiTouchPadGroup", Vector3.zero);
 		var pads = padGroup.AddComponent<GuiTouchPosScreen>();
-		pads.velocityChange = 800;
+		pads.velocityChange = 1600;
 		pads.guiTouchPad = Picture("PadTextureNormal", new Rect(), 0.4f, padGroup.transform);
 		pads.guiTouchMini = Picture("PadTextureMini", new Rect(), 0.4f, padGroup.transform);
 		var padDouble = Make("PadDoubleTexture", Vector3.zero, padGroup.transform);

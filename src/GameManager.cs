@@ -66,11 +66,13 @@ public class GameManager : MonoBehaviour
 			if(PlayerPrefs.HasKey("storedLevel")) {
 				storedLevel = PlayerPrefs.GetInt("storedLevel");
 				storedScore = PlayerPrefs.GetInt("storedScore");
+				storedCoins = PlayerPrefs.GetInt("storedCoins");
 				allowContinue = true;
 			} else {
 				allowContinue = false;
 				storedLevel = 1;
 				storedScore = 0;
+				storedCoins = 0;
 			}
 
 			//Ranked Score

@@ -22,6 +22,7 @@ public abstract class Fresh
 		Host.screenWidth = 800;
 		Host.screenHeight = 480;
 		Restart();
+		GameManager.NewGame();
 		Config.LITE_VERSION = true;
 		OpenFeintController.calls.Clear();
 	}
@@ -50,4 +51,28 @@ public abstract class Play : Fresh
 
 	protected static string[] Drawn(string kind) =>
 		System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(Host.drawn, d => d.kind == kind), d => d.text));
+}
+
+/// <summary>Scene 1 at a level, past the loading fade, the help and the "LEVEL n" screen.</summary>
+public abstract class InLevel : Play
+{
+	protected static Simulator simulator => (Simulator)GameObject.Find("Simulator").GetComponent("Simulator");
+	protected static Transform firefly => Host.objects.Find(o => o.name == "Firefly").transform;
+
+	protected static void StartLevel(int level = 1)
+	{
+		GameManager.Initialize();
+		GameManager.currentLevel = level;
+		Host.Load(1);
+		Do("wait 8", "click 400 96");
+		Assert.Equal(Simulator.STATE_PLAYING, Simulator.state);
+	}
+
+	/// <summary>Puts the firefly on an object of the level, as a steer would.</summary>
+	protected static void MoveFireflyTo(Transform target)
+	{
+		firefly.position = target.position;
+		firefly.rigidbody.velocity = Vector3.zero;
+		Do("frames 1");
+	}
 }

@@ -76,6 +76,7 @@ public class RulesTests : Fresh
 		GameManager.LoadGame();
 		Assert.Equal(3, GameManager.currentLevel);
 		Assert.Equal(500, GameManager.currentScore);
+		Assert.Equal(7, GameManager.currentCoins);
 
 		GameManager.ResetGame();
 		Assert.False(PlayerPrefs.HasKey("storedLevel"));
