@@ -119,16 +119,15 @@ public static class Scenes
 
 		var bat = Prefab(Solid("Bat", Vector3.zero, new Vector3(1.2f, 0.5f, 1), null, "bat", 0, true));
 		bat.AddComponent<SphereCollider>().isTrigger = true;
-		Solid("Bat_Head", new Vector3(0, 0.1f, 0), new Vector3(0.4f, 0.3f, 1), bat.transform, "bat", 0, true);
+		Solid("Bat_Head", new Vector3(0, 0.1f, 0), new Vector3(0.4f, 0.3f, 1), bat.transform, "Untagged", 0, true);
 		Solid("Fang", new Vector3(0, -0.45f, 0), new Vector3(0.6f, 0.4f, 1), bat.transform, "bat_fang", 0, true);
 		Enemy(bat, effectDeath).dieGO = bat.transform.Find("Bat_Head").gameObject;
-		var hSlide = bat.AddComponent<PlatformHSlide>();
-		hSlide.currentSpeed = 0.5f;
+		bat.AddComponent<PlatformHSlide>().currentSpeed = 0.5f;
 
 		var spider = Prefab(Solid("Spider", Vector3.zero, new Vector3(0.8f, 0.8f, 1), null, "spider", 0, true));
 		spider.AddComponent<Rigidbody>().useGravity = false;
 		spider.AddComponent<HingeJoint>();
-		Solid("damage", Vector3.zero, new Vector3(0.6f, 0.6f, 1), spider.transform, "spider", 0, true);
+		Solid("damage", Vector3.zero, new Vector3(0.6f, 0.6f, 1), spider.transform, "Untagged", 0, true);
 		Enemy(spider, effectDeath).dieGO = spider.transform.Find("damage").gameObject;
 		spider.AddComponent<PlatformVSlide>().currentSpeed = 0.5f;
 		var joint = spider.AddComponent<SpiderJoint>();

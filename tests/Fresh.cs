@@ -68,11 +68,36 @@ public abstract class InLevel : Play
 		Assert.Equal(Simulator.STATE_PLAYING, Simulator.state);
 	}
 
-	/// <summary>Puts the firefly on an object of the level, as a steer would.</summary>
-	protected static void MoveFireflyTo(Transform target)
+	/// <summary>Brings a thing of the level onto the firefly, as if the firefly flew into it.</summary>
+	protected static void Meet(Transform target)
 	{
-		firefly.position = target.position;
-		firefly.rigidbody.velocity = Vector3.zero;
+		target.position = firefly.position;
 		Do("frames 1");
+	}
+}
+
+/// <summary>What the player meets in a level.</summary>
+public abstract class InLevelWithThings : InLevel
+{
+	/// <summary>An item of that type, made where the firefly is, as if it flew into it.</summary>
+	protected static GameObject PickUp(int type)
+	{
+		var item = (GameObject)Object.Instantiate(Host.objects.Find(o => o.name == "Item"), firefly.position, Quaternion.identity);
+		item.GetComponent<Item>().itemType = type;
+		item.SetActiveRecursively(true);
+		Do("frames 1");
+		return item;
+	}
+
+
+	/// <summary>An active copy the level made from its markers.</summary>
+	protected static Transform Active(string name) => GameObject.Find(name + "(Clone)").transform;
+
+	/// <summary>Where a world point shows on the screen, for a tap.</summary>
+	protected static string ScreenPoint(Vector3 world)
+	{
+		var camera = Camera.main;
+		float scale = Screen.height / (2 * camera.orthographicSize);
+		return (int)(Screen.width / 2 + (world.x - camera.transform.position.x) * scale) + " " + (int)(Screen.height / 2 + (world.y - camera.transform.position.y) * scale);
 	}
 }

@@ -93,7 +93,7 @@ public class LevelTests : InLevel
 	public void TouchingASpiderKillsAndNoGoesBackToTheMenu()
 	{
 		StartLevel();
-		MoveFireflyTo(GameObject.Find("Spider(Clone)").transform);
+		Meet(GameObject.Find("Spider(Clone)").transform);
 		Assert.Contains("sound: deathFirefly", Host.log);
 		Assert.Equal(Simulator.STATE_DIE, Simulator.state);
 		Do("wait 5", "button No", "wait 3");

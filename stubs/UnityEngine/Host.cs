@@ -213,7 +213,7 @@ namespace UnityEngine
 			contacts = now;
 			foreach (var (a, b) in now.ToList())
 			{
-				if (!a || !b) continue;
+				if (!a || !b || !a.gameObject.active || !b.gameObject.active) continue;
 				bool trigger = a.isTrigger || b.isTrigger;
 				if (before.Contains((a, b)))
 				{
