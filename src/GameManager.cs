@@ -93,6 +93,8 @@ public class GameManager : MonoBehaviour
 	
 	public static void NextLevel ()
 	{
+		// A level finished without a death since the last one counts toward MR_UNTOUCHABLE.
+		if(levelCleardAlive) levelsCompletedAlive++;
 		levelCleardAlive = true;
 		// Submits before the level counter advances.
 		OpenFeintController.SubmitHighScore(currentScore, String.Empty + currentScore);
