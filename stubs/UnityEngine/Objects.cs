@@ -163,7 +163,6 @@ namespace UnityEngine
 	/// <summary>A box of its own, centred on the object plus center, for bounds.</summary>
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Vector3 size = Vector3.one, center;
 		public Material[] materials = { new Material() };
 		public Material material { get => materials[0]; set => materials[0] = value; }
@@ -212,7 +211,6 @@ namespace UnityEngine
 
 	public class ParticleEmitter : Component
 	{
-		public bool emit = true;
 		public Vector3 localVelocity;
 	}
 
