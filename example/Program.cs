@@ -53,7 +53,11 @@ public static class Program
 			case "button":
 				var button = Host.drawn.LastOrDefault(d => d.kind == "button" && d.text == rest);
 				if (button == null) Console.WriteLine("no button \"" + rest + "\" on the screen");
-				else Hold(button.rect.x + button.rect.width / 2, Screen.height - (button.rect.y + button.rect.height / 2), 0, 0, 1);
+				else
+				{
+					float x = button.rect.x + button.rect.width / 2, y = Screen.height - (button.rect.y + button.rect.height / 2);
+					Hold(x, y, x, y, 1);
+				}
 				break;
 			case "show": Show(); break;
 			default: throw new FormatException();
@@ -72,7 +76,6 @@ public static class Program
 	/// <summary>The finger down at the first point for n frames, moving to the second, then one frame up.</summary>
 	static void Hold(float x1, float y1, float x2, float y2, int frames)
 	{
-		if (x2 == 0 && y2 == 0 && frames == 1) (x2, y2) = (x1, y1);
 		Host.mouseHeld = true;
 		for (int i = 0; i < frames && !Host.quit; i++)
 		{

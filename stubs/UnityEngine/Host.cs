@@ -60,6 +60,14 @@ namespace UnityEngine
 		/// <summary>Builds scene n now and wakes it, with the statics left as they are.</summary>
 		public static void Load(int index)
 		{
+			ClearScene();
+			scenes[index]();
+			foreach (var o in objects.ToList()) if (o.active) WakeObject(o);
+		}
+
+		/// <summary>Destroys the scene's objects and drops what was pending for them.</summary>
+		static void ClearScene()
+		{
 			foreach (var o in objects) o.destroyed = true;
 			objects.Clear();
 			invokes.Clear();
@@ -67,19 +75,16 @@ namespace UnityEngine
 			contacts.Clear();
 			drawn.Clear();
 			pendingScene = null;
-			scenes[index]();
-			foreach (var o in objects.ToList()) if (o.active) WakeObject(o);
 		}
 
 		/// <summary>Back to a new engine: no scene, time 0, no input, the default device.</summary>
 		public static void Reset()
 		{
-			foreach (var o in objects) o.destroyed = true;
-			objects.Clear(); invokes.Clear(); doomed.Clear(); contacts.Clear(); drawn.Clear(); log.Clear();
+			ClearScene();
+			log.Clear();
 			keysHeld.Clear(); keysDown.Clear();
 			mouseHeld = mouseHeldBefore = quit = false;
 			mousePosition = acceleration = Vector3.zero;
-			pendingScene = null;
 			frames = 0;
 			Time.time = 0;
 			Time.timeScale = 1;
@@ -178,7 +183,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<Collider> Colliders() =>
+		internal static List<Collider> Colliders() =>
 			objects.Where(o => o.active && !o.destroyed).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
 
 		static bool Related(Transform a, Transform b)
@@ -196,7 +201,7 @@ namespace UnityEngine
 				if (body.useGravity) body.velocity += Physics.gravity * Time.deltaTime;
 				body.transform.position += body.velocity * Time.deltaTime;
 			}
-			var colliders = Colliders().ToList();
+			var colliders = Colliders();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 			{
