@@ -102,6 +102,8 @@ public static class Program
 		}
 		foreach (var o in Host.objects.Where(o => o.active && o.guiText && o.guiText.material.color.a > 0 && o.guiText.text != ""))
 			Console.WriteLine("text " + Quote(o.guiText.text));
+		var banner = Host.objects.FirstOrDefault(o => o.name == "FullGameBanner");
+		if (banner) Console.WriteLine("full-game banner at " + (int)banner.guiTexture.pixelInset.x + " " + (int)banner.guiTexture.pixelInset.y + ", " + (int)banner.guiTexture.pixelInset.width + " wide");
 		foreach (var name in new[] { "Firefly", "Platform", "Main Camera" })
 		{
 			var o = Host.objects.FirstOrDefault(x => x.name == name);

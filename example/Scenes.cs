@@ -96,10 +96,7 @@ public static class Scenes
 		menu.interfaceSkin = new GUISkin();
 		menu.style = new GUIStyle();
 		menu.effectManager = GameObject.Find("EffectManager");
-		// WindowManager.rectFullGameBanner: the screen height less two corner buttons, 1:1.5.
-		float bannerHeight = Screen.height - 2 * (Screen.width / 7);
-		var banner = Picture("FullGameBanner", new Rect(0, 0, bannerHeight / 1.5f, bannerHeight), 1);
-		menu.fullGameBanner = banner.gameObject.AddComponent<ButtonCustomized>();
+		menu.fullGameBanner = Picture("FullGameBanner", new Rect(), 1).gameObject.AddComponent<ButtonCustomized>();
 	}
 
 	/// <summary>

@@ -51,6 +51,11 @@ public class MainMenu : MonoBehaviour
 		TextLibrary.Initialize();
 		WindowManager.Initialize();
 		
+		Rect banner = WindowManager.rectFullGameBanner;
+		fullGameBanner.SetDimension(banner.width, banner.height);
+		fullGameBanner.SetLocation(new Vector2(-banner.width, banner.y), new Vector2(banner.x, banner.y));
+		EnterBanner();
+		
 		guitxtLogo = (FadeGUIText)guiLogo.transform.GetComponent("FadeGUIText");
 		guitxtLoading = (FadeGUIText)guiLoading.transform.GetComponent("FadeGUIText");
 	}

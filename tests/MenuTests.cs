@@ -46,9 +46,17 @@ public class MenuTests : Play
 	[Fact]
 	public void BannerOpensTheFullGame()
 	{
+		Do("wait 1");
+		var banner = GameObject.Find("FullGameBanner").guiTexture;
+		Assert.Equal(WindowManager.rectFullGameBanner, banner.pixelInset);
 		Do("click 50 100");
 		Assert.Contains("open url: " + GameManager.URL_FULL_GAME, Host.log);
 		Assert.DoesNotContain(Host.log, l => l.Contains("quavazo.com/games"));
+		Do("wait 1");
+		Assert.Equal(-banner.pixelInset.width, banner.pixelInset.x);
+		Host.log.Clear();
+		Do("click 50 100");
+		Assert.DoesNotContain(Host.log, l => l.StartsWith("open url"));
 	}
 
 	[Fact]
