@@ -12,7 +12,7 @@ public static class Program
 	public static void Main()
 	{
 		Scenes.Register();
-		Host.prefsPath = Environment.GetEnvironmentVariable("FIREFLY_PREFS") ?? "playerprefs.txt";
+		Host.prefsPath = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "playerprefs.txt";
 		string line;
 		while (!Host.quit && (line = Console.ReadLine()) != null) Do(line);
 	}

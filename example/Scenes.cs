@@ -91,7 +91,7 @@ public static class Scenes
 		menu.moreGamesButton = Solid("MoreGamesButton", new Vector3(0, -2, 0), new Vector3(4, 1, 1), null, "moreGames", 8);
 		menu.moreGamesButton.renderer.material.color = new Color(0.56f, 0.56f, 0.56f, 1);
 		menu.guiFade = Picture("GuiFade", new Rect(0, 0, Screen.width, Screen.height), 0).GetComponent<FadeTexture>();
-		menu.guiLogo = Text("Logo", "FIREFLY", 1);
+		menu.guiLogo = Text("Logo", "Logo", 1);
 		menu.guiLoading = Text("Loading", "Loading...", 0);
 		menu.interfaceSkin = new GUISkin();
 		menu.style = new GUIStyle();
@@ -132,7 +132,7 @@ public static class Scenes
 		spider.AddComponent<SpiderScript>().joint = joint;
 
 		var plant = Prefab(Solid("Plant_Assesin", Vector3.zero, new Vector3(1, 1, 1), null, "plant", 0, true));
-		Enemy(plant, effectDeath).dieGO = plant;
+		Enemy(plant, effectDeath).dieGO = Solid("damage", Vector3.zero, new Vector3(0.8f, 0.8f, 1), plant.transform, "Untagged", 0, true);
 		var pupa = Prefab(Solid("pupa", Vector3.zero, new Vector3(0.6f, 0.6f, 1), null, "pupa", 0, false));
 
 		var blob = Prefab(Solid("Blob", Vector3.zero, new Vector3(0.3f, 0.3f, 1), null, "blob", 0, true));

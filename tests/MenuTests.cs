@@ -36,7 +36,7 @@ public class MenuTests : Play
 	public void MoreGamesOpensTheStoreAndGoesGreyASecondLater()
 	{
 		Do("click 400 144");
-		Assert.Contains("open url: http://quavazo.com/games/android/", Host.log);
+		Assert.Contains("open url: " + GameManager.URL_DIGITAL_STORE, Host.log);
 		var button = GameObject.Find("MoreGamesButton").renderer.material;
 		Assert.Equal(1, button.color.r);
 		Do("wait 1");
@@ -51,7 +51,7 @@ public class MenuTests : Play
 		Assert.Equal(WindowManager.rectFullGameBanner, banner.pixelInset);
 		Do("click 50 100");
 		Assert.Contains("open url: " + GameManager.URL_FULL_GAME, Host.log);
-		Assert.DoesNotContain(Host.log, l => l.Contains("quavazo.com/games"));
+		Assert.DoesNotContain(Host.log, l => l.Contains(GameManager.URL_DIGITAL_STORE));
 		Do("wait 1");
 		Assert.Equal(-banner.pixelInset.width, banner.pixelInset.x);
 		Host.log.Clear();

@@ -92,9 +92,15 @@ public class ThingsTests : InLevelWithThings
 		StartLevel();
 		PickUp(Item.ITEM_TYPE_ARMOUR_SOLID);
 		Meet(Active("Spider"));
-		Meet(Active("Plant_Assesin"));
+		var plant = Active("Plant_Assesin");
+		Meet(plant);
 		Meet(Active("Bat"));
 		Assert.Equal(75 + 150 + 55, Simulator.desireScore);
+		Do("hold 400 96 185");
+		plant.gameObject.SetActiveRecursively(true); // as Simulator does when its segment comes round again
+		int before = Simulator.desireScore;
+		Meet(plant);
+		Assert.Equal(150, Simulator.desireScore - before);
 		var crystal = GameObject.Find("GemThirdKill") ?? GameObject.Find("GemMultiKill");
 		Meet(crystal.transform);
 		Assert.Equal(1, Simulator.glassThisLevel);
