@@ -24,7 +24,9 @@ public class Destruction : MonoBehaviour
     public void ResetPosition()
     {
         leave = true;
-        // Makes dieGO's collider solid again and returns the object to idle at its start point.
+        // Shows the object again, makes dieGO's collider solid again and returns the object to
+        // idle at its start point.
+        this.gameObject.SetActiveRecursively(true);
         dieGO.collider.isTrigger = false;
         this.animation.CrossFade("idle");
         this.transform.localPosition = new Vector3(posX, posY, posZ);

@@ -388,9 +388,9 @@ public class Firefly : MonoBehaviour
             Instantiate(effectGetItem, transform.position, Quaternion.identity);
             Item childItem;
             childItem = (Item)trigger.GetComponent("Item");
-            // Every timed item raises itemsAtOnce and its Termine method lowers it once, guarded
-            // by the active flag, so expiry timers firing after an early end do not decrement
-            // twice.
+            // Every timed item first ends an earlier one of its type, then raises itemsAtOnce; its
+            // Termine method lowers it once, guarded by the active flag, and cancels its pending
+            // timer, so an old timer neither decrements twice nor ends a newer effect early.
             var switchValue = childItem.itemType;
             if (switchValue == Item.ITEM_TYPE_DOUBLE_AREA)
             {
@@ -404,6 +404,7 @@ public class Firefly : MonoBehaviour
             {
                 // Jet water and flow are mutually exclusive; the newer item cancels the older.
                 TermineEffectFlow();
+                TermineEffectJetWater();
                 Simulator.aquaEffect = true;
                 Simulator.ITEM_ACTIVE_JET_WATER = true;
                 Invoke("TermineEffectJetWater", effectItemTime);
@@ -413,6 +414,7 @@ public class Firefly : MonoBehaviour
             }
             else if (switchValue == Item.ITEM_TYPE_ARMOUR_SOLID)
             {
+                TermineEffectArmorSolid();
                 solidArmour = true;
                 effectArmour.SetActiveRecursively(true);
                 Simulator.ITEM_ACTIVE_ARMOUR_SOLID = true;
@@ -423,6 +425,7 @@ public class Firefly : MonoBehaviour
             }
             else if (switchValue == Item.ITEM_TYPE_SNAP_CHRISTALS)
             {
+                TermineEffectSnapChristals();
                 effectSnap.active = true;
                 Simulator.ITEM_ACTIVE_SNAP_CHRISTALS = true;
                 Invoke("TermineEffectSnapChristals", effectItemTime);
@@ -432,6 +435,7 @@ public class Firefly : MonoBehaviour
             }
             else if (switchValue == Item.ITEM_TYPE_POWER_BOUND)
             {
+                TermineEffectBounciness();
                 effectRotationStranger.SetActiveRecursively(true);
                 hyperbounciness = true;
                 Simulator.ITEM_ACTIVE_POWER_BOUND = true;
@@ -446,6 +450,7 @@ public class Firefly : MonoBehaviour
                 // others before setting gravity 1.15 times fireflyGravity.
                 TermineEffectSuperJump();
                 TermineEffectFlow();
+                TermineEffectHyperGravity();
                 Vector3 gravity = Physics.gravity;
                 gravity.y = fireflyGravity * 1.15f;
                 Physics.gravity = gravity;
@@ -459,6 +464,7 @@ public class Firefly : MonoBehaviour
             }
             else if (switchValue == Item.ITEM_TYPE_SUPER_JUMP)
             {
+                TermineEffectSuperJump();
                 TermineEffectFlow();
                 TermineEffectHyperGravity();
                 superJump = true;
@@ -472,6 +478,7 @@ public class Firefly : MonoBehaviour
             }
             else if (switchValue == Item.ITEM_TYPE_FREE_FLY)
             {
+                TermineEffectFreeFly();
                 GetComponent<Animation>().CrossFadeQueued("speed", effectItemTime, QueueMode.CompleteOthers);
                 Invoke("PlayIdle", 1.5f);
                 effectFly.SetActiveRecursively(true);
@@ -486,6 +493,7 @@ public class Firefly : MonoBehaviour
             }
             else if(switchValue == Item.ITEM_TYPE_FLOW)
             {
+                TermineEffectFlow();
                 TermineEffectSuperJump();
                 TermineEffectJetWater();
                 TermineEffectHyperGravity();
@@ -540,6 +548,7 @@ public class Firefly : MonoBehaviour
     {
         if (Simulator.ITEM_ACTIVE_JET_WATER)
         {
+            CancelInvoke("TermineEffectJetWater");
             Simulator.ITEM_ACTIVE_JET_WATER = false;
             Simulator.aquaEffect = false;
             Simulator.itemsAtOnce--;
@@ -550,6 +559,7 @@ public class Firefly : MonoBehaviour
     {
         if (Simulator.ITEM_ACTIVE_ARMOUR_SOLID)
         {
+            CancelInvoke("TermineEffectArmorSolid");
             effectArmour.SetActiveRecursively(false);
             Simulator.ITEM_ACTIVE_ARMOUR_SOLID = false;
             solidArmour = false;
@@ -561,6 +571,7 @@ public class Firefly : MonoBehaviour
     {
         if (Simulator.ITEM_ACTIVE_SNAP_CHRISTALS)
         {
+            CancelInvoke("TermineEffectSnapChristals");
             Simulator.ITEM_ACTIVE_SNAP_CHRISTALS = false;
             effectSnap.active = false;
             Simulator.itemsAtOnce--;
@@ -571,6 +582,7 @@ public class Firefly : MonoBehaviour
     {
         if (Simulator.ITEM_ACTIVE_POWER_BOUND)
         {
+            CancelInvoke("TermineEffectBounciness");
             effectRotationStranger.SetActiveRecursively(false);
             Simulator.ITEM_ACTIVE_POWER_BOUND = false;
             hyperbounciness = false;
@@ -582,6 +594,7 @@ public class Firefly : MonoBehaviour
     {
         if (Simulator.ITEM_ACTIVE_HYPER_GRAVITY)
         {
+            CancelInvoke("TermineEffectHyperGravity");
             effectGravity.SetActiveRecursively(false);
             Simulator.ITEM_ACTIVE_HYPER_GRAVITY = false;
             Vector3 gravity = Physics.gravity;
@@ -595,6 +608,7 @@ public class Firefly : MonoBehaviour
     {
         if (Simulator.ITEM_ACTIVE_SUPER_JUMP)
         {
+            CancelInvoke("TermineEffectSuperJump");
             effectJump.SetActiveRecursively(false);
             Simulator.ITEM_ACTIVE_SUPER_JUMP = false;
             superJump = false;
@@ -606,6 +620,7 @@ public class Firefly : MonoBehaviour
     {
         if (Simulator.ITEM_ACTIVE_FREE_FLY)
         {
+            CancelInvoke("TermineEffectFreeFly");
             effectFly.SetActiveRecursively(false);
             // Restores gravity in case it was turned off elsewhere; free fly itself does not turn
             // it off here.
@@ -620,6 +635,7 @@ public class Firefly : MonoBehaviour
     {
         if (Simulator.ITEM_ACTIVE_FLOW)
         {
+            CancelInvoke("TermineEffectFlow");
             MusicManager.Stop();
             Simulator.flowEffect = false;
             Simulator.ITEM_ACTIVE_FLOW = false;

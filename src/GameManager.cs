@@ -144,11 +144,12 @@ public class GameManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Deleting storedLevel is what turns off the continue option on the next Initialize;
-	/// storedCoins is kept.
+	/// Turns off the continue option now, and deleting storedLevel keeps it off on the next
+	/// Initialize; storedCoins is kept.
 	/// </summary>
 	public static void ResetGame()
 	{
+		allowContinue = false;
 		PlayerPrefs.DeleteKey("storedLevel");
 		PlayerPrefs.DeleteKey("storedScore");
 	}

@@ -52,15 +52,16 @@ public class ImpactManagerForComplex : MonoBehaviour
 	
 	public virtual void ReceivingImpact ()
 	{
-		if(!invulnerable)
+		if(!invulnerable && alive)
 		{
 			impactEndured -= 1;
 			
 			if(impactEndured <= 0)
 			{			
-				// Death behaviour depends on the object name; other names just get destroyed after
-				// the delay without score, animation or fall.
-				if(gameObject.name == "Spider")
+				// Death behaviour depends on how the object's name starts, so a copy named
+				// "Bat(Clone)" counts; other names just get destroyed after the delay without score,
+				// animation or fall. A dead body takes no more hits.
+				if(gameObject.name.StartsWith("Spider"))
 				{
 					alive = false;
 					// A spider is worth 75, a bat 55.
@@ -78,7 +79,7 @@ public class ImpactManagerForComplex : MonoBehaviour
 					// Removes the hurting collider so the falling corpse cannot damage the player.
 					Destroy(damageCollider);
 				}
-				else if(gameObject.name == "Bat")
+				else if(gameObject.name.StartsWith("Bat"))
 				{
 					alive = false;
 					Simulator.desireScore += 55;

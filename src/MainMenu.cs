@@ -317,9 +317,10 @@ public class MainMenu : MonoBehaviour
 			// used is the skin's current font.
 			textHeight = GUI.skin.label.CalcHeight(contentCredits, WindowManager.rectCredits.width);
 			
-			// creditsWindowVisible is never assigned here and stays 0, so short text gives a limit
-			// of 0 (no scrolling) and long text gives its full height.
-			creditsLimit = textHeight <= WindowManager.rectCredits.height ? creditsWindowVisible:textHeight - creditsWindowVisible;
+			// The whole window shows the credits, so short text gives a limit of 0 (no scrolling)
+			// and long text scrolls until its end reaches the window's bottom.
+			creditsWindowVisible = WindowManager.rectCredits.height;
+			creditsLimit = textHeight <= WindowManager.rectCredits.height ? 0:textHeight - creditsWindowVisible;
 			
 			SetSkinFont(GUI.skin, FontsManager.FONT_SMALL);
 			

@@ -222,9 +222,9 @@ public class Simulator : MonoBehaviour{
 			
 			
 			Transform enemies = child.Find("Enemies");
-			enemiesGroup.transform.position = enemies.position;
 			
 			if(enemies){
+				enemiesGroup.transform.position = enemies.position;
 				int children = enemies.childCount;
 	  			for( int j = 0; j < children; ++j ){
 					Transform enemie = enemies.GetChild( j );
@@ -596,12 +596,12 @@ public class Simulator : MonoBehaviour{
 			onReserve[i]	= (linkRangeInit+i);
 		}
 
-		int randA		= Random.Range(0, onReserve.length-1);
+		int randA		= Random.Range(0, onReserve.length);
 		linkAID			= (int)onReserve[randA];
 		
 		 onReserve.RemoveAt(randA);
 
-		int randB		= Random.Range(0, onReserve.length-1);
+		int randB		= Random.Range(0, onReserve.length);
 		linkBID			= (int)onReserve[randB];
 		
 		onReserve.RemoveAt(randB);
@@ -679,7 +679,7 @@ public class Simulator : MonoBehaviour{
 	public void ChangeLinkA(){
 
 		
-		int posRand		= Random.Range(0, onReserve.length-1);
+		int posRand		= Random.Range(0, onReserve.length);
 		int prevID		= (int)onReserve[posRand];
 		
 		onReserve[posRand]	= linkAID;
@@ -697,7 +697,7 @@ public class Simulator : MonoBehaviour{
 	
 	public void ChangeLinkB(){
 		
-		int posRand		= Random.Range(0, onReserve.length-1);
+		int posRand		= Random.Range(0, onReserve.length);
 		int prevID		= (int)onReserve[posRand];
 
 		onReserve[posRand]	= linkBID;

@@ -131,7 +131,8 @@ public class TextLibrary : MonoBehaviour {
 					"¿Guardar Partida?",
 					"Toca la pantalla",
 					"Cargando...",
-					"Juego Terminado"
+					"Juego Terminado",
+					"MR_UNTOUCHABLE!","FIRST_STEPS!","WELL_COLLECTOR!","GREAT_COLLECTOR!","DEVASTATION!","BAT_KILLER!","GREDY!","LONG_ROAD!","INFINITY!","SPIDER_KILLER!"
 					});
 
 				textLibraryDE =new UnityScript.Lang.Array(new object[]{"", 
@@ -155,7 +156,8 @@ public class TextLibrary : MonoBehaviour {
 					"Login speichern\nArtikel?",
 					"Berühren Sie\nden Bildschirm",
 					"Loading ...",
-					"Fertige Spiel"
+					"Fertige Spiel",
+					"MR_UNTOUCHABLE!","FIRST_STEPS!","WELL_COLLECTOR!","GREAT_COLLECTOR!","DEVASTATION!","BAT_KILLER!","GREDY!","LONG_ROAD!","INFINITY!","SPIDER_KILLER!"
 				});
 
 				textLibraryIT =new UnityScript.Lang.Array(new object[]{"", 
@@ -179,7 +181,8 @@ public class TextLibrary : MonoBehaviour {
 					"Salva elemento\ndi login? ",
 					"Toccare lo schermo",
 					"Caricamento in corso ...",
-					"Gioco finito"
+					"Gioco finito",
+					"MR_UNTOUCHABLE!","FIRST_STEPS!","WELL_COLLECTOR!","GREAT_COLLECTOR!","DEVASTATION!","BAT_KILLER!","GREDY!","LONG_ROAD!","INFINITY!","SPIDER_KILLER!"
 				});
 
 
@@ -204,7 +207,8 @@ public class TextLibrary : MonoBehaviour {
 					"Enregistrer le\npoint de connexion?",
 					"Touchez l'écran",
 					"Chargement\nen cours ... ",
-					"Jeu Fini"
+					"Jeu Fini",
+					"MR_UNTOUCHABLE!","FIRST_STEPS!","WELL_COLLECTOR!","GREAT_COLLECTOR!","DEVASTATION!","BAT_KILLER!","GREDY!","LONG_ROAD!","INFINITY!","SPIDER_KILLER!"
 				});
 				
 				textLibraryPT =new UnityScript.Lang.Array(new object[]{"", 
@@ -228,7 +232,8 @@ public class TextLibrary : MonoBehaviour {
 					"Salvar item\nde login?",
 					"Toque na tela",
 					"Loadign...",
-					"Jogo terminou"
+					"Jogo terminou",
+					"MR_UNTOUCHABLE!","FIRST_STEPS!","WELL_COLLECTOR!","GREAT_COLLECTOR!","DEVASTATION!","BAT_KILLER!","GREDY!","LONG_ROAD!","INFINITY!","SPIDER_KILLER!"
 			});
 				
 				// Keeps only the chosen language and clears the others. Any value that is not es,

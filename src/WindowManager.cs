@@ -97,7 +97,7 @@ public class WindowManager : MonoBehaviour {
 					// those 2 px.
 					rectWidth = Screen.width - 2*size;
 					rectHeight = Screen.height/5;
-					rectX = size +2;	
+					rectX = size;	
 					rectY = Screen.height - pad -rectHeight;
 					rectPopupHelpOnGame = new Rect(rectX,rectY,rectWidth,rectHeight);
 					
@@ -117,7 +117,8 @@ public class WindowManager : MonoBehaviour {
 			rectWidth = rectPopupWindow.width/6;
 			rectHeight = rectWidth;
 			rectX = rectPopupWindow.x + rectPopupWindow.width - rectWidth -5;	
-			rectY = rectPopupWindow.y - rectPopupWindow.height/2 -rectHeight - pad/2;	
+			// Relative to the credits window, which the x above also fits: its top-right corner.
+			rectY = pad/2;	
 			rectButtonClose = new Rect(rectX,rectY,rectWidth,rectHeight);
 			
 			pad = 4;//pixels
@@ -136,7 +137,7 @@ public class WindowManager : MonoBehaviour {
 			rectHeight = rectPopupWindow.height/3;
 			// Yes and No sit symmetrically about the popup centre, each a third of its size, 18 px
 			// apart from the middle with size=4.
-			rectX = rectPopupWindow.width/2 - rectWidth - size -10;	
+			rectX = rectPopupWindow.width/2 - rectWidth - size - size -10;	
 			rectY = rectPopupWindow.height - rectHeight - pad - 10;	
 			rectButtonYes = new Rect(rectX,rectY,rectWidth,rectHeight);
 

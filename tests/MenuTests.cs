@@ -64,11 +64,14 @@ public class MenuTests : Play
 	{
 		Do("click 741 421");
 		Assert.Contains(TextLibrary.GetString(TextLibrary.TEXT_CREDITS), Drawn("label"));
-		Do("drag 400 100 400 190 10");
-		Assert.Equal("90", Drawn("scrollbar").Single());
+		var window = Host.drawn.Single(d => d.kind == "window").rect;
+		var close = Host.drawn.Single(d => d.text == "Default/close").rect;
+		Assert.True(window.Contains(new Vector2(close.x, close.y)) && window.Contains(new Vector2(close.x + close.width, close.y + close.height)));
+		Do("drag 400 100 400 120 5");
+		Assert.Equal("20", Drawn("scrollbar").Single());
 		Do("drag 400 0 400 480 10");
 		float end = GUI.skin.label.CalcHeight(new GUIContent(TextLibrary.GetString(TextLibrary.TEXT_CREDITS)), WindowManager.rectCredits.width);
-		Assert.Equal(end.ToString("0"), Drawn("scrollbar").Single());
+		Assert.Equal((end - WindowManager.rectCredits.height).ToString("0"), Drawn("scrollbar").Single());
 		Do("drag 400 480 400 0 10");
 		Assert.Equal("0", Drawn("scrollbar").Single());
 		Do("button Default/close");

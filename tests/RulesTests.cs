@@ -34,6 +34,7 @@ public class RulesTests : Fresh
 		TextLibrary.Initialize();
 		Assert.Equal("Si", TextLibrary.GetString(TextLibrary.TEXT_YES));
 		Assert.Equal("Toca la pantalla", TextLibrary.GetString(TextLibrary.TEXT_TOUCH_SCREEN));
+		Assert.Equal("SPIDER_KILLER!", TextLibrary.GetString(TextLibrary.TEXT_SPIDER_KILLER));
 
 		TextLibrary.isInitialized = false;
 		GameManager.LANGUAGE = "en";

@@ -72,7 +72,10 @@ public class ThingsTests : InLevelWithThings
 		Assert.Equal("impact", head.material.name);
 		Do("frames 5");
 		Assert.NotEqual("impact", head.material.name);
-		Do("click " + ScreenPoint(bat.position), "click " + ScreenPoint(bat.position), "wait 2.5");
+		Do("click " + ScreenPoint(bat.position), "click " + ScreenPoint(bat.position), "frames 1");
+		Assert.Equal(55, Simulator.desireScore);
+		Do("click " + ScreenPoint(bat.position), "wait 2.5");
+		Assert.Equal(55, Simulator.desireScore);
 		Assert.True(bat.gameObject);
 		Do("wait 0.6");
 		Assert.False(bat.gameObject);
@@ -97,7 +100,6 @@ public class ThingsTests : InLevelWithThings
 		Meet(Active("Bat"));
 		Assert.Equal(75 + 150 + 55, Simulator.desireScore);
 		Do("hold 400 96 185");
-		plant.gameObject.SetActiveRecursively(true); // as Simulator does when its segment comes round again
 		int before = Simulator.desireScore;
 		Meet(plant);
 		Assert.Equal(150, Simulator.desireScore - before);
@@ -209,5 +211,11 @@ public class ThingsTests : InLevelWithThings
 		PickUp(Item.ITEM_TYPE_POWER_BOUND);
 		Assert.Equal(3, Simulator.itemsAtOnce);
 		Assert.True(Simulator.itemsAtOnceMoreThan2);
+		Do("hold 400 96 150");
+		PickUp(Item.ITEM_TYPE_ARMOUR_SOLID);
+		Assert.Equal(3, Simulator.itemsAtOnce);
+		Do("hold 400 96 200");
+		Assert.True(Simulator.ITEM_ACTIVE_ARMOUR_SOLID);
+		Assert.Equal(1, Simulator.itemsAtOnce);
 	}
 }
