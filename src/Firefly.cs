@@ -41,7 +41,7 @@ public class Firefly : MonoBehaviour
     private bool allowOnTop;
     private bool toTheLeft;
     private bool enabledImpulseSound;
-    private int temp;
+    private int framesSinceImpulseOff;
 
     public virtual void Start()
     {
@@ -67,14 +67,13 @@ public class Firefly : MonoBehaviour
         impulseSpeed = 25000;
         superJumpSpeed = 35000;
         horizontalSpeed = 100;
-        temp = 0;
+        framesSinceImpulseOff = 0;
     }
 
     public virtual void Update()
     {
-        int zero = 0;
         Vector3 position = transform.position;
-        position.z = zero;
+        position.z = 0;
         transform.position = position;
         // When isOnTop is set, normal control stops: the body either rises slowly until
         // FireflyOnTop runs, or drifts up and sideways afterwards.
@@ -90,7 +89,7 @@ public class Firefly : MonoBehaviour
 
             if (!freeFly)
             {
-                temp++;
+                framesSinceImpulseOff++;
                 timerImpulse += Time.deltaTime;
                 // The sustained upward push lasts timeOfImpulseOn seconds (2) after the last
                 // FireFlyImpulseOn, which resets timerImpulse.
@@ -185,11 +184,10 @@ public class Firefly : MonoBehaviour
         GetComponent<Animation>().Play("blink");
         GetComponent<Animation>().CrossFadeQueued("speed", 1, QueueMode.CompleteOthers);
         Invoke("PlayIdle", 1.5f);
-        // Despite its name this sets vertical speed to 4 before the impulse, so each bounce starts
-        // from the same upward speed whatever the fall speed was.
-        int zero = 4;
+        // Sets vertical speed to 4 before the impulse, so each bounce starts from the same upward
+        // speed whatever the fall speed was.
         Vector3 velocity = GetComponent<Rigidbody>().velocity;
-        velocity.y = zero;
+        velocity.y = 4;
         GetComponent<Rigidbody>().velocity = velocity;
         // The force is scaled by Time.deltaTime, so its size depends on the frame time of the
         // frame the trigger fires in.
@@ -210,9 +208,8 @@ public class Firefly : MonoBehaviour
         GetComponent<Animation>().Play("blink");
         GetComponent<Animation>().CrossFadeQueued("speed", 1, QueueMode.CompleteOthers);
         Invoke("PlayIdle", 1.5f);
-        int zero = 0;
         Vector3 velocity = GetComponent<Rigidbody>().velocity;
-        velocity.y = zero;
+        velocity.y = 0;
         GetComponent<Rigidbody>().velocity = velocity;
         GetComponent<Rigidbody>().AddForce(Vector3.up * 3 * superJumpSpeed * Time.deltaTime);
     }
@@ -225,7 +222,7 @@ public class Firefly : MonoBehaviour
 
     public virtual void FireFlyImpulseOff()
     {
-        temp = 0;
+        framesSinceImpulseOff = 0;
         fireFlyImpulseOn = false;
     }
 
@@ -243,9 +240,8 @@ public class Firefly : MonoBehaviour
             Vector3 velocity = GetComponent<Rigidbody>().velocity;
             velocity.x = x;
             GetComponent<Rigidbody>().velocity = velocity;
-            int zero = 0;
             velocity = GetComponent<Rigidbody>().velocity;
-            velocity.z = zero;
+            velocity.z = 0;
             GetComponent<Rigidbody>().velocity = velocity;
         }
 
@@ -271,8 +267,8 @@ public class Firefly : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider trigger)
     {
-        string nameTrigger = trigger.gameObject.tag;
-        if (nameTrigger == "dynamicPlatform")
+        string triggerTag = trigger.gameObject.tag;
+        if (triggerTag == "dynamicPlatform")
         {
             // enabledImpulseSound blocks a second platform bounce for 1 second, so overlapping
             // platform triggers give one jump, not a stack of them.
@@ -292,22 +288,20 @@ public class Firefly : MonoBehaviour
                     Vector3 bounceVelocity = GetComponent<Rigidbody>().velocity;
                     bounceVelocity.x = x;
                     GetComponent<Rigidbody>().velocity = bounceVelocity;
-                    int w = 0;
                     bounceVelocity = GetComponent<Rigidbody>().velocity;
-                    bounceVelocity.z = w;
+                    bounceVelocity.z = 0;
                     GetComponent<Rigidbody>().velocity = bounceVelocity;
                 }
             }
         }
-        else if (nameTrigger == "finishGame")
+        else if (triggerTag == "finishGame")
         {
             // Reaching the finish stops horizontal movement and hands control to the on-top branch
             // of Update; the level advances 9 seconds later.
             isOnTop = true;
             MusicManager.PlayOnce(SoundsLibrary.MUSIC_GAME_FINISH);
-            int h = 0;
             Vector3 finishVelocity = GetComponent<Rigidbody>().velocity;
-            finishVelocity.x = h;
+            finishVelocity.x = 0;
             GetComponent<Rigidbody>().velocity = finishVelocity;
             Invoke("ReachTheTop", 9);
         }
@@ -316,8 +310,7 @@ public class Firefly : MonoBehaviour
         // killing; IsLive prevents scoring the same enemy twice.
         if (solidArmour)
         {
-            GameObject childObject = null;
-            childObject = trigger.gameObject;
+            GameObject childObject = trigger.gameObject;
             Destruction childDie;
             if (childObject.gameObject.tag == "bat" || childObject.gameObject.tag == "bat_fang")
             {
@@ -351,14 +344,13 @@ public class Firefly : MonoBehaviour
                 }
             }
         }
-        else if (nameTrigger == "bat_fang" || nameTrigger == "spider" || nameTrigger == "plant")
+        else if (triggerTag == "bat_fang" || triggerTag == "spider" || triggerTag == "plant")
         {
             GameOver();
         }
-        else if (nameTrigger == "bat")
+        else if (triggerTag == "bat")
         {
-            GameObject childObject = null;
-            childObject = trigger.gameObject;
+            GameObject childObject = trigger.gameObject;
             if (childObject)
             {
                 Destruction childDie = (Destruction)childObject.transform.GetComponent("Destruction");
@@ -372,7 +364,7 @@ public class Firefly : MonoBehaviour
             }
         }
 
-        if (nameTrigger == "flowRider")
+        if (triggerTag == "flowRider")
         {
             GetComponent<Animation>().CrossFade("bowling");
             // The int overload of Random.Range excludes the upper bound, so this always yields 3
@@ -382,25 +374,24 @@ public class Firefly : MonoBehaviour
             flowVelocity.y = y;
             GetComponent<Rigidbody>().velocity = flowVelocity;
         }
-        else if (nameTrigger == "item")
+        else if (triggerTag == "item")
         {
             EffectManager.PlaySound(SoundsLibrary.GET_ITEM);
             Instantiate(effectGetItem, transform.position, Quaternion.identity);
-            Item childItem;
-            childItem = (Item)trigger.GetComponent("Item");
+            Item childItem = (Item)trigger.GetComponent("Item");
             // Every timed item first ends an earlier one of its type, then raises itemsAtOnce; its
             // Termine method lowers it once, guarded by the active flag, and cancels its pending
             // timer, so an old timer neither decrements twice nor ends a newer effect early.
-            var switchValue = childItem.itemType;
-            if (switchValue == Item.ITEM_TYPE_DOUBLE_AREA)
+            var itemType = childItem.itemType;
+            if (itemType == Item.ITEM_TYPE_DOUBLE_AREA)
             {
-                simulator.SetPushAreaType(2);
+                simulator.SetPushAreaType(Simulator.PUSHAREA_TYPE_DOUBLE);
             }
-            else if (switchValue == Item.ITEM_TYPE_MINI_AREA)
+            else if (itemType == Item.ITEM_TYPE_MINI_AREA)
             {
-                simulator.SetPushAreaType(1);
+                simulator.SetPushAreaType(Simulator.PUSHAREA_TYPE_MINI);
             }
-            else if (switchValue == Item.ITEM_TYPE_JET_WATER)
+            else if (itemType == Item.ITEM_TYPE_JET_WATER)
             {
                 // Jet water and flow are mutually exclusive; the newer item cancels the older.
                 TermineEffectFlow();
@@ -412,7 +403,7 @@ public class Firefly : MonoBehaviour
                 if (Simulator.itemsAtOnce > 2)
                     Simulator.itemsAtOnceMoreThan2 = true;
             }
-            else if (switchValue == Item.ITEM_TYPE_ARMOUR_SOLID)
+            else if (itemType == Item.ITEM_TYPE_ARMOUR_SOLID)
             {
                 TermineEffectArmorSolid();
                 solidArmour = true;
@@ -423,7 +414,7 @@ public class Firefly : MonoBehaviour
                 if (Simulator.itemsAtOnce > 2)
                     Simulator.itemsAtOnceMoreThan2 = true;
             }
-            else if (switchValue == Item.ITEM_TYPE_SNAP_CHRISTALS)
+            else if (itemType == Item.ITEM_TYPE_SNAP_CHRISTALS)
             {
                 TermineEffectSnapChristals();
                 effectSnap.active = true;
@@ -433,7 +424,7 @@ public class Firefly : MonoBehaviour
                 if (Simulator.itemsAtOnce > 2)
                     Simulator.itemsAtOnceMoreThan2 = true;
             }
-            else if (switchValue == Item.ITEM_TYPE_POWER_BOUND)
+            else if (itemType == Item.ITEM_TYPE_POWER_BOUND)
             {
                 TermineEffectBounciness();
                 effectRotationStranger.SetActiveRecursively(true);
@@ -444,7 +435,7 @@ public class Firefly : MonoBehaviour
                 if (Simulator.itemsAtOnce > 2)
                     Simulator.itemsAtOnceMoreThan2 = true;
             }
-            else if (switchValue == Item.ITEM_TYPE_HYPER_GRAVITY)
+            else if (itemType == Item.ITEM_TYPE_HYPER_GRAVITY)
             {
                 // Hyper gravity, super jump and flow exclude one another, so picking one ends the
                 // others before setting gravity 1.15 times fireflyGravity.
@@ -462,7 +453,7 @@ public class Firefly : MonoBehaviour
                 if (Simulator.itemsAtOnce > 2)
                     Simulator.itemsAtOnceMoreThan2 = true;
             }
-            else if (switchValue == Item.ITEM_TYPE_SUPER_JUMP)
+            else if (itemType == Item.ITEM_TYPE_SUPER_JUMP)
             {
                 TermineEffectSuperJump();
                 TermineEffectFlow();
@@ -476,7 +467,7 @@ public class Firefly : MonoBehaviour
                 if (Simulator.itemsAtOnce > 2)
                     Simulator.itemsAtOnceMoreThan2 = true;
             }
-            else if (switchValue == Item.ITEM_TYPE_FREE_FLY)
+            else if (itemType == Item.ITEM_TYPE_FREE_FLY)
             {
                 TermineEffectFreeFly();
                 GetComponent<Animation>().CrossFadeQueued("speed", effectItemTime, QueueMode.CompleteOthers);
@@ -491,7 +482,7 @@ public class Firefly : MonoBehaviour
                 if (Simulator.itemsAtOnce > 2)
                     Simulator.itemsAtOnceMoreThan2 = true;
             }
-            else if(switchValue == Item.ITEM_TYPE_FLOW)
+            else if(itemType == Item.ITEM_TYPE_FLOW)
             {
                 TermineEffectFlow();
                 TermineEffectSuperJump();
@@ -528,8 +519,8 @@ public class Firefly : MonoBehaviour
     public virtual void ReachTheTop()
     {
         GameManager.NextLevel();
-        // State 8 is set after GameManager.NextLevel returns.
-        Simulator.state = 8;
+        // STATE_TOP is set after GameManager.NextLevel returns.
+        Simulator.state = Simulator.STATE_TOP;
     }
 
     public virtual void GameOver()
