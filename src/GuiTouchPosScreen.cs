@@ -42,19 +42,17 @@ public class GuiTouchPosScreen : MonoBehaviour
 		// All pads share one height, about a sixth of the screen (480 high gives about 81).
 		globalHeight = Screen.height/5.9f;
 
-		float heightTouchs = globalHeight;
-		
 		Rect inset = guiTouchPad.pixelInset;
-		inset.height = heightTouchs;
+		inset.height = globalHeight;
 		guiTouchPad.pixelInset = inset;
 		inset = guiTouchMini.pixelInset;
-		inset.height = heightTouchs;
+		inset.height = globalHeight;
 		guiTouchMini.pixelInset = inset;
 		inset = guiTouchDoubleA.pixelInset;
-		inset.height = heightTouchs;
+		inset.height = globalHeight;
 		guiTouchDoubleA.pixelInset = inset;
 		inset = guiTouchDoubleB.pixelInset;
-		inset.height = heightTouchs;
+		inset.height = globalHeight;
 		guiTouchDoubleB.pixelInset = inset;
 		
 		// The lite build lifts the pads by 55 pixels scaled from a 480 high screen, e.g. 110 on a
@@ -85,10 +83,9 @@ public class GuiTouchPosScreen : MonoBehaviour
 		var state = Simulator.statePlatform;
 		Rect inset;
 		
-		// 0 grows the single pad back to full width and slides it left; 1 shrinks to the mini pad
-		// and slides it to centre; 2 shrinks both double pads, which stay pinned to opposite
-		// screen edges.
-		if(state == 0)
+		// The normal pad grows back to full width and slides left; the mini pad shrinks and slides
+		// to centre; the double pads both shrink and stay pinned to opposite screen edges.
+		if(state == Simulator.PUSHAREA_TYPE_NORMAL)
 		{
 			if(currentWidth < desiredWidth)
 			{
@@ -108,7 +105,7 @@ public class GuiTouchPosScreen : MonoBehaviour
 			inset.x = currentPosX;
 			guiTouchPad.pixelInset = inset;
 		}
-		else if(state == 1)
+		else if(state == Simulator.PUSHAREA_TYPE_MINI)
 		{
 			if(currentWidth > desiredWidth)
 			{
@@ -127,7 +124,7 @@ public class GuiTouchPosScreen : MonoBehaviour
 			inset.width = currentWidth;
 			guiTouchMini.pixelInset = inset;
 		}
-		else if(state == 2)
+		else if(state == Simulator.PUSHAREA_TYPE_DOUBLE)
 		{
 			if(currentWidth > desiredWidth)
 			{

@@ -199,17 +199,17 @@ public class Simulator : MonoBehaviour{
 			
 			// Each marker under "Coins" is swapped for a coin instance at the same pose and under
 			// the same parent, and the marker is destroyed.
-			Transform booger	= child.Find("Coins");
+			Transform coins	= child.Find("Coins");
 			
-			if(booger){
-				int boogerChildren		= booger.transform.childCount;
+			if(coins){
+				int coinMarkerCount		= coins.transform.childCount;
 				
-	  			for( int j = 0; j < boogerChildren; ++j ){
-					Transform boogerChild = booger.GetChild( j );
-					GameObject coinInstance	= (GameObject)GameObject.Instantiate(coin, new Vector3(boogerChild.position.x, boogerChild.position.y, boogerChild.position.z), boogerChild.rotation);
-					coinInstance.transform.parent	= booger;
+	  			for( int j = 0; j < coinMarkerCount; ++j ){
+					Transform coinMarker = coins.GetChild( j );
+					GameObject coinInstance	= (GameObject)GameObject.Instantiate(coin, coinMarker.position, coinMarker.rotation);
+					coinInstance.transform.parent	= coins;
 					
-					GameObject.Destroy(boogerChild.gameObject);
+					GameObject.Destroy(coinMarker.gameObject);
 				}
 			}
 			
@@ -234,17 +234,17 @@ public class Simulator : MonoBehaviour{
 					// Matching is by exact name. A marker with any other name gets no instance and
 					// is not destroyed, though its parent group is.
 					if(enemie.name == "Bat"){
-						enemieInstance	= (GameObject)GameObject.Instantiate(bat, new Vector3(enemie.position.x, enemie.position.y, enemie.position.z), enemie.rotation);
+						enemieInstance	= (GameObject)GameObject.Instantiate(bat, enemie.position, enemie.rotation);
 					}
 					else if(enemie.name == "Spider"){
-						enemieInstance	= (GameObject)GameObject.Instantiate(spider, new Vector3(enemie.position.x, enemie.position.y, enemie.position.z), enemie.rotation);
+						enemieInstance	= (GameObject)GameObject.Instantiate(spider, enemie.position, enemie.rotation);
 					}
 					else if(enemie.name == "Plant_Assesin"){
-						enemieInstance	= (GameObject)GameObject.Instantiate(plantAssesin, new Vector3(enemie.position.x, enemie.position.y, enemie.position.z), enemie.rotation);
+						enemieInstance	= (GameObject)GameObject.Instantiate(plantAssesin, enemie.position, enemie.rotation);
 					}
 					else if(enemie.name == "Pupa"){
 						// Pupa ignores the marker's rotation and always spawns unrotated.
-						enemieInstance	= (GameObject)GameObject.Instantiate(pupa, new Vector3(enemie.position.x, enemie.position.y, enemie.position.z), Quaternion.identity);
+						enemieInstance	= (GameObject)GameObject.Instantiate(pupa, enemie.position, Quaternion.identity);
 					}
 					
 					if(enemieInstance){
