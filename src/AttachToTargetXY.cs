@@ -16,15 +16,13 @@ public class AttachToTargetXY : MonoBehaviour
     void Update()
     {
         //GET AND SET NEW POSITION(Y)
-        var tmpY = target.position.y - posY;
         // Y is written before X, each read back from transform.position; Z is never changed.
         var UpdatedY = transform.position;
-        UpdatedY.y = tmpY;
+        UpdatedY.y = target.position.y - posY;
         transform.position = UpdatedY;
         //GET AND SET NEW POSITION(X)
-        var tmpX = target.position.x - posX;
         var UpdatedX = transform.position;
-        UpdatedX.x = tmpX;
+        UpdatedX.x = target.position.x - posX;
         transform.position = UpdatedX;
     }
 }

@@ -9,15 +9,13 @@ public class AttachToTargetY : MonoBehaviour
     void Update()
     {
         //GET AND SET NEW POSITION(Y)
-        var tmpY = target.position.y;
         // Both X and Y copy the target with no offset; only Z keeps its own value.
         var UpdatedY = transform.position;
-        UpdatedY.y = tmpY;
+        UpdatedY.y = target.position.y;
         transform.position = UpdatedY;
         //GET AND SET NEW POSITION(X)
-        var tmpX = target.position.x;
         var UpdatedX = transform.position;
-        UpdatedX.x = tmpX;
+        UpdatedX.x = target.position.x;
         transform.position = UpdatedX;
     }
 }

@@ -5,9 +5,8 @@ public class CronstrainZ : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        var tmpZ = 0;
         var posUpdated = this.transform.position;
-        posUpdated.z = tmpZ;
+        posUpdated.z = 0;
 
         // Forces world Z to 0 every frame, overriding whatever else moved the object.
         this.transform.position = posUpdated;

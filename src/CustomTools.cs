@@ -7,17 +7,15 @@ public class CustomTools : MonoBehaviour
 
     public static void SetShader(GameObject thisObject, string newShader)
     {
-        var i = 0;
         // Reading materials gives this renderer its own copies, so shared materials elsewhere are
         // left unchanged.
-        for (i = 0; i < thisObject.renderer.materials.Length; i++)
+        for (var i = 0; i < thisObject.renderer.materials.Length; i++)
             thisObject.renderer.materials[i].shader = Shader.Find(newShader);
     }
 
     public static void SetShader(Transform thisObject, string newShader)
     {
-        var i = 0;
-        for (i = 0; i < thisObject.renderer.materials.Length; i++)
+        for (var i = 0; i < thisObject.renderer.materials.Length; i++)
             thisObject.renderer.materials[i].shader = Shader.Find(newShader);
     }
 

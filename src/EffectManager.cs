@@ -27,8 +27,7 @@ public class EffectManager : MonoBehaviour
         audioSource.volume = 0;
         this.audio.mute = true;
         //Extract Auxiliar Array to Main Audio Array
-        var i = 0;
-        for (i = 0; i < auxAudioClips.Length; i++)
+        for (var i = 0; i < auxAudioClips.Length; i++)
         {
             audioClips[i] = auxAudioClips[i];
             // Each inspector slot is cleared as its clip moves into the static array, so

@@ -60,7 +60,7 @@ public class FadeGUIText : MonoBehaviour
     public virtual void SetColorOff(){   currentText.material.color = colorOff;   }
     public virtual bool CheckHitText() //use for Onclick
     {
-        if (GetComponent("GUIText").GetComponent<GUIText>().HitTest(Input.mousePosition))
+        if (GetComponent<GUIText>().HitTest(Input.mousePosition))
         {
             // Counts the press frame, held frames and the release frame, so this is true on every
             // frame of a click, not once.

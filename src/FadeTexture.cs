@@ -62,7 +62,7 @@ public class FadeTexture : MonoBehaviour
     }
     public virtual bool CheckHitTexture() //use for Onclick
     {
-        if (GetComponent("GUITexture").GetComponent<GUITexture>().HitTest(Input.mousePosition))
+        if (GetComponent<GUITexture>().HitTest(Input.mousePosition))
         {
             // True on the press, every held frame and the release frame while the pointer is over
             // the texture.

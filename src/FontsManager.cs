@@ -20,22 +20,22 @@ public class FontsManager : MonoBehaviour
     {
         // All sets are read with the small set's length, so medium and big need at least as many
         // entries.
-        var j = fontsSmall.Length;
-        fonts = new Font[j];
+        var count = fontsSmall.Length;
+        fonts = new Font[count];
         if (Screen.height <= 480)
-            for (var i = 0; i < j; i++)
+            for (var i = 0; i < count; i++)
             {
                 fonts[i] = fontsSmall[i];
                 fontsSmall[i] = null;
             }
         else if (Screen.height <= 960)
-            for (var i = 0; i < j; i++)
+            for (var i = 0; i < count; i++)
             {
                 fonts[i] = fontsMed[i];
                 fontsMed[i] = null;
             }
         else
-            for (var i = 0; i < j; i++)
+            for (var i = 0; i < count; i++)
             {
                 fonts[i] = fontsBig[i];
                 fontsBig[i] = null;

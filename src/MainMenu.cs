@@ -267,11 +267,9 @@ public class MainMenu : MonoBehaviour
 	{
 		if (showingCredits)
 		{
-			Vector3 aux = Input.mousePosition;
-
 			// Positive when the pointer moves down, because screen y grows upward; the text then
 			// moves up.
-			creditsModY = (int)(mousePosition.y - aux.y);
+			creditsModY = (int)(mousePosition.y - Input.mousePosition.y);
 			creditsCurrentY += creditsModY;
 			
 			if (creditsCurrentY < -creditsLimit)
