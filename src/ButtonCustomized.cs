@@ -166,7 +166,7 @@ public class ButtonCustomized : MonoBehaviour
         this.guiTexture.pixelInset = inset;
     }
 
-    public virtual float GeTextureWidth()
+    public virtual float GetTextureWidth()
     {
         return this.guiTexture.texture.width;
     }

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class ImpactManagerForComplex : MonoBehaviour
@@ -92,10 +90,10 @@ public class ImpactManagerForComplex : MonoBehaviour
 					Instantiate(effectExplosion,transform.position,transform.rotation);
 					
 					var headChild = transform.Find("Bat_Head");
-					var collider1 = (BoxCollider)headChild.transform.GetComponent("BoxCollider");
-					var collider2 = (SphereCollider)transform.GetComponent("SphereCollider");
-					Destroy(collider2);
-					Destroy(collider1);
+					var headCollider = (BoxCollider)headChild.transform.GetComponent("BoxCollider");
+					var bodyCollider = (SphereCollider)transform.GetComponent("SphereCollider");
+					Destroy(bodyCollider);
+					Destroy(headCollider);
 				}
 				
 				// Three seconds lets the die animation and sinking play before removal.
