@@ -165,14 +165,14 @@ public class ComponentTests : Fresh
 	}
 
 	[Fact]
-	public void BStopsItsBodyTwoSecondsAfterACollision()
+	public void StopAfterCollisionStopsItsBodyTwoSecondsAfterACollision()
 	{
 		var ball = Make("Ball");
 		var body = With<Rigidbody>(ball);
 		body.useGravity = false;
 		body.velocity = new Vector3(1, 0, 0);
 		With<BoxCollider>(ball);
-		With<b>(ball);
+		With<StopAfterCollision>(ball);
 		With<BoxCollider>(Make("Wall", 1.2f));
 		for (int i = 0; i < 50; i++) Host.Frame();
 		Assert.NotEqual(Vector3.zero, body.velocity);

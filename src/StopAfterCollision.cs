@@ -1,6 +1,6 @@
 using UnityEngine;
 [System.Serializable]
-public class b : MonoBehaviour {
+public class StopAfterCollision : MonoBehaviour {
 	private int velX;
 	private int velY;
 	private int velZ;
