@@ -22,7 +22,7 @@ public class BlobMove : MonoBehaviour
         if(collision.transform.tag == "bat")
         {
             Simulator.batThisLevel += 1;
-            Simulator.desireScore += 55;
+            Simulator.desireScore += Simulator.SCORE_PER_BAT;
             Instantiate(effectDestruction, collision.transform.position, Quaternion.identity);
             Destroy(this.gameObject);
             // Destroy is deferred to the end of the frame, so this lookup still runs; the hit
@@ -32,7 +32,7 @@ public class BlobMove : MonoBehaviour
         }
         else if(collision.transform.tag == "spider")
         {
-            Simulator.desireScore += 75;
+            Simulator.desireScore += Simulator.SCORE_PER_SPIDER;
             Instantiate(effectDestruction, collision.transform.position, Quaternion.identity);
             Destroy(this.gameObject);
             target = (Destruction)collision.gameObject.transform.GetComponent("Destruction");

@@ -59,7 +59,7 @@ public class Coin : MonoBehaviour
         {
             EffectManager.PlaySound(SoundsLibrary.COIN);
             GameManager.currentCoins += 1;
-            Simulator.desireScore += 15;
+            Simulator.desireScore += Simulator.SCORE_PER_COIN;
             Instantiate(effect, this.transform.position, Quaternion.identity);
             activeSnap = false;
 

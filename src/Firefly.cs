@@ -320,7 +320,7 @@ public class Firefly : MonoBehaviour
                 if (childDie && childDie.IsLive())
                 {
                     Simulator.batThisLevel++;
-                    Simulator.desireScore += 55;
+                    Simulator.desireScore += Simulator.SCORE_PER_BAT;
                     childDie.DestroyObject();
                 }
             }
@@ -330,7 +330,7 @@ public class Firefly : MonoBehaviour
                 if (childDie.IsLive())
                 {
                     Simulator.spiderThisLevel++;
-                    Simulator.desireScore += 75;
+                    Simulator.desireScore += Simulator.SCORE_PER_SPIDER;
                     childDie.DestroyObject();
                 }
             }
@@ -358,7 +358,7 @@ public class Firefly : MonoBehaviour
                 {
                     Simulator.batThisLevel++;
                     FireFlyLittleImpulse();
-                    Simulator.desireScore += 55;
+                    Simulator.desireScore += Simulator.SCORE_PER_BAT;
                     childDie.DestroyObject();
                 }
             }

@@ -63,7 +63,7 @@ public class ImpactManagerForComplex : MonoBehaviour
 				{
 					alive = false;
 					// A spider is worth 75, a bat 55.
-					Simulator.desireScore += 75;
+					Simulator.desireScore += Simulator.SCORE_PER_SPIDER;
 					//-> Stop move
 					var scriptMoveBar = (PlatformVSlide)transform.GetComponent("PlatformVSlide");
 					scriptMoveBar.enabled = false;
@@ -80,7 +80,7 @@ public class ImpactManagerForComplex : MonoBehaviour
 				else if(gameObject.name.StartsWith("Bat"))
 				{
 					alive = false;
-					Simulator.desireScore += 55;
+					Simulator.desireScore += Simulator.SCORE_PER_BAT;
 					//-> Stop move
 					var scriptMoveBar = (PlatformHSlide)transform.GetComponent("PlatformHSlide");
 					scriptMoveBar.enabled = false;
