@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu's jobs, from scene 0 as the example starts it.</summary>
+/// <summary>What the menu does, from scene 0 as the example starts it.</summary>
 public class MenuTests : Play
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on that need no scene.</summary>
+/// <summary>The game's rules that need no scene.</summary>
 public class RulesTests : Fresh
 {
 	[Fact]
