@@ -318,7 +318,7 @@ public class MainMenu : MonoBehaviour
 			// The whole window shows the credits, so short text gives a limit of 0 (no scrolling)
 			// and long text scrolls until its end reaches the window's bottom.
 			creditsWindowVisible = WindowManager.rectCredits.height;
-			creditsLimit = textHeight <= WindowManager.rectCredits.height ? 0:textHeight - creditsWindowVisible;
+			creditsLimit = textHeight <= creditsWindowVisible ? 0:textHeight - creditsWindowVisible;
 			
 			SetSkinFont(GUI.skin, FontsManager.FONT_SMALL);
 			
